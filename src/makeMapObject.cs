@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class makeMapObject : MonoBehaviour {
+    public Image image;
+	// Use this for initialization
+	void Start () {
+
+        MiniMapController.RegisterMapObject(gameObject, image);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+    void OnDisable()
+    {
+        MiniMapController.RemoveMapObject(gameObject);
+    }
+}
