@@ -63,6 +63,12 @@ public class AdsCaller : MonoBehaviour
     }
     void Update()
     {
+        // CanvasManager raises these on a pause and at a mission's end; each request is shown once.
+        if (showInterstitial || showVideo)
+        {
+            showInterstitial = showVideo = false;
+            ShowUnity();
+        }
         // Runs every frame with a fixed Finished result, so watched becomes true on the first
         // frame whether or not any ad was seen.
         HandleShowResult(ShowResult.Finished);
