@@ -95,6 +95,8 @@ public static class Program
                 case "load":
                     SceneManager.LoadScene(int.Parse(name));
                     break;
+                case "":
+                    break;
                 default:
                     throw new FormatException("no such command");
             }

@@ -54,7 +54,7 @@ static class Scenes
         {
             GameObject mission = Button("Mission " + i, menu.MissionsMenu, null);
             mission.AddComponent<TestSceneLoader>();
-            Go("Lock", mission).AddComponent<Text>().text = "Locked";
+            Go("Lock", mission).AddComponent<Text>();
         }
         Button("Back", menu.MissionsMenu, menu.BackButton);
         menu.ExitDialog = Go("ExitDialog");
