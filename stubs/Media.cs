@@ -29,7 +29,7 @@ namespace UnityEngine
         public void SetTrigger(string name) { parameters[name] = true; }
     }
 
-    public enum PlayMode { StopSameLayer, StopAll }
+    public enum PlayMode { StopAll }
 
     /// <summary>The legacy animation component: it plays the clip that was last cross-faded.</summary>
     public class Animation : Behaviour

@@ -5,7 +5,7 @@ using UnityEngine.AI;
 
 namespace UnityEngine
 {
-    public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
+    public enum RigidbodyConstraints { FreezeAll = 126 }
 
     public class Rigidbody : Component
     {
@@ -20,7 +20,7 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 size = new Vector3(1, 1, 1);
+        public Vector3 size;
     }
 
     public class CapsuleCollider : Collider { }
