@@ -46,7 +46,7 @@ public class AdsCaller : MonoBehaviour
     {
         if (Advertisement.IsReady())
         {
-            Advertisement.Show();
+            Advertisement.Show(new ShowOptions { resultCallback = HandleShowResult });
             print("Unity is available");
         }
         else
@@ -69,9 +69,6 @@ public class AdsCaller : MonoBehaviour
             showInterstitial = showVideo = false;
             ShowUnity();
         }
-        // Runs every frame with a fixed Finished result, so watched becomes true on the first
-        // frame whether or not any ad was seen.
-        HandleShowResult(ShowResult.Finished);
     }
 
     void HandleShowResult(ShowResult result)

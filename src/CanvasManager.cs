@@ -144,10 +144,10 @@ public class CanvasManager : MonoBehaviour {
         {
             SceneManager.LoadScene(0);
         }
-        else if(scene.buildIndex == 2 && PlayerPrefs.GetInt("Rated") != 1 && PlayerPrefs.GetInt("RateLater") != 1) {
+        else if(scene.buildIndex == 2 && PlayerPrefs.GetInt("Rated") != 1 && PlayerPrefs.GetInt("RateLater") < 1) {
             RateUs.SetActive(true);
         }
-        else if(scene.buildIndex == 5 && PlayerPrefs.GetInt("Rated") != 1 && PlayerPrefs.GetInt("RateLater") != 2) {
+        else if(scene.buildIndex == 5 && PlayerPrefs.GetInt("Rated") != 1 && PlayerPrefs.GetInt("RateLater") < 2) {
             RateUs.SetActive(true);
         }
         else

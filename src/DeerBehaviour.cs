@@ -67,7 +67,7 @@ public class DeerBehaviour : MonoBehaviour {
 	}
 	void RunToWayPoints(){
 		
-		if(runTarget == 0 && agent.destination != runPoints[runTarget].position  && agent != null)
+		if(runTarget == 0 && runPoints.Length > 0 && agent.destination != runPoints[runTarget].position  && agent != null)
 		{
 			agent.SetDestination (runPoints [runTarget].position);
 
@@ -111,7 +111,7 @@ public class DeerBehaviour : MonoBehaviour {
 			}
 			else{
 				if (!anyIdlePlaying()) {
-					int temp = Random.Range (0, idle.Length - 1);
+					int temp = Random.Range (0, idle.Length);
 					anim.CrossFade (idle [temp].name, 0.2f, PlayMode.StopAll);
 				}
 			}	

@@ -134,10 +134,9 @@ public class Objectives : MonoBehaviour
     }
     void Objective1()
     {
-        if (Axe.reached)
+        if (Axe.reached && !once)
         {
-            // Inside a per-frame check, this increment and the save repeat each frame while
-            // Axe.reached stays true.
+            once = true;
             objectivesCompleted++;
             player.changeWeapons(PlayerBehaviour.weapons.axe);
             Axe.transform.GetChild(0).gameObject.SetActive(false);
@@ -154,8 +153,9 @@ public class Objectives : MonoBehaviour
     void Objective2()
     {
 
-        if (allTreesCut())
+        if (allTreesCut() && !once)
         {
+            once = true;
             objectivesCompleted++;
             Invoke("LevelClearInvoke", 1f);
         }
@@ -174,8 +174,9 @@ public class Objectives : MonoBehaviour
     void Objective4()
     {
         // Assumes exactly two deer are assigned; fewer throws an index error.
-        if (deers[0].health <= 0 && deers[1].health <= 0)
+        if (deers[0].health <= 0 && deers[1].health <= 0 && !once)
         {
+            once = true;
             objectivesCompleted++;
             PlayerPrefs.SetInt(ObjectiveCompletedKey, objectivesCompleted);
             Invoke("LevelClearInvoke", 1f);

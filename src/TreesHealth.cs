@@ -28,7 +28,7 @@ public class TreesHealth : MonoBehaviour {
         h.fillAmount = Mathf.Clamp01(Health / 100f);
         if (!once)
         {
-            if (Health < 0)
+            if (Health <= 0)
             {
                 s.PlayerAudioSource.PlayOneShot(s.treeFalling);
                 s.PlayerAudioSource.PlayOneShot(s.missionComplete);
@@ -54,6 +54,8 @@ public class TreesHealth : MonoBehaviour {
     }
     void OnCollisionEnter(Collision c)
     {
+        if (once)
+            return;
         if (c.collider.tag == "Axe")
         {
             s.PlayerAudioSource.PlayOneShot(s.woodCut);

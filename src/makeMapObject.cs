@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class makeMapObject : MonoBehaviour {
     public Image image;
 	// Use this for initialization
-	void Start () {
+	void OnEnable () {
 
         MiniMapController.RegisterMapObject(gameObject, image);
 	}

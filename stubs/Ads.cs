@@ -7,10 +7,17 @@ namespace UnityEngine.Advertisements
 {
     public enum ShowResult { Failed, Skipped, Finished }
 
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
     public static class Advertisement
     {
         public static bool IsReady() { return false; }
-        public static void Show() { }
+
+        /// <summary>No placement is ready here, so a show fails at once.</summary>
+        public static void Show(ShowOptions options) { options.resultCallback?.Invoke(ShowResult.Failed); }
     }
 }
 

@@ -152,6 +152,7 @@ public class GameTests
         Do("frames 61");
         Assert.True(Active("Axe"));
         Assert.True(Objectives.LevelClear);
+        Assert.Equal(1, PlayerPrefs.GetInt("objectivesCompleted"));
         Do("load 4", "frames 1", "enter BowPickup", "frames 1");
         Assert.Equal(PlayerBehaviour.weapons.bowAndArrow, Get<PlayerBehaviour>().CurrentWeapon);
         Do("load 7", "frames 1", "enter Shirt", "frames 1");
@@ -184,6 +185,7 @@ public class GameTests
         Assert.True(Said("sound: DeerDeath"));
         Do("look Deer2", "event FireArrow", "frames 62");
         Assert.True(Objectives.LevelClear);
+        Assert.Equal(1, PlayerPrefs.GetInt("objectivesCompleted"));
     }
 
     [Fact]
@@ -200,6 +202,11 @@ public class GameTests
         Assert.True(deer.run);
         Do("frames 900");
         Assert.True(Objectives.GameOver);
+        DeerBehaviour still = Program.Find("Deer2").GetComponent<DeerBehaviour>();
+        still.runPoints = new Transform[0];
+        Do("move Player -25 20 0", "frames 2");
+        Assert.True(still.run);
+        Assert.DoesNotContain("Exception", output.ToString());
     }
 
     [Fact]
@@ -277,6 +284,7 @@ public class GameTests
         Do("frames 61");
         Assert.Equal(2, Count("HandleInterstitialOpened event received"));
         Assert.Equal(3, Count("HandleInterstitialLoaded event received"));
+        Assert.False(AdsCaller.watched || Said("The ad was successfully shown."));
     }
 
     [Fact]
@@ -302,25 +310,31 @@ public class GameTests
         Assert.Equal(0, Scene());
     }
 
+    static void ClearAndNext(int scene)
+    {
+        Do("load " + scene, "frames 1");
+        Objectives.LevelClear = true;
+        Do("frames 1", "click Next");
+    }
+
     [Fact]
     public void NextAsksToRateAfterTheSecondAndFifthScenesAndWrapsToTheMenu()
     {
-        Do("load 2", "frames 1");
-        Objectives.LevelClear = true;
-        Do("frames 1", "click Next");
+        ClearAndNext(2);
         Assert.True(Active("RateUs") && Scene() == 2);
         Do("click RateLater", "click Next");
         Assert.Equal(3, Scene());
-        Do("load 5", "frames 1");
-        Objectives.LevelClear = true;
-        Do("frames 1", "click Next");
+        ClearAndNext(5);
         Assert.True(Active("RateUs") && Scene() == 5);
+        Do("click RateLater", "click Next");
+        ClearAndNext(2);
+        Assert.Equal(3, Scene());
+        PlayerPrefs.DeleteAll();
+        ClearAndNext(5);
         Do("click Rate", "click Next");
         Assert.Equal(1, PlayerPrefs.GetInt("Rated"));
         Assert.Equal(6, Scene());
-        Do("load 11", "frames 1");
-        Objectives.LevelClear = true;
-        Do("frames 1", "click Next");
+        ClearAndNext(11);
         Assert.Equal(0, Scene());
     }
 }
