@@ -159,7 +159,7 @@ public class CanvasManager : MonoBehaviour {
         PlayerPrefs.SetInt("Rated" , 1);
         RateUs.SetActive(false);
         m.PlayerAudioSource.PlayOneShot(m.buttonClickSound);
-        Unity.Lang.Utils.isC4NOP("market://details?id=" + Application.identifier);
+        Unity.Lang.Utils.OpenURL("market://details?id=" + Application.identifier);
     }
     public void RateLater() {
         RateUs.SetActive(false);

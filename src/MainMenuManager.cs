@@ -68,13 +68,13 @@ public class MainMenuManager : MonoBehaviour {
 	public void MoreGames()
 	{
 		source.PlayOneShot(buttonSound);
-        Utils.isC4NOP("market://search?q=pub:" + Application.companyName);
+        Utils.OpenURL("market://search?q=pub:" + Application.companyName);
 	}
     public void RateUs()
     {
         PlayerPrefs.SetInt("Rated", 1);
         source.PlayOneShot(buttonSound);
-        Utils.isC4NOP("market://details?id=" + Application.identifier);
+        Utils.OpenURL("market://details?id=" + Application.identifier);
         RateUsDialog.SetActive(false);
     }
     public void RateLater()

@@ -7,7 +7,7 @@ namespace Unity.Lang
         /// <summary>
         /// Opens the link it is given; MainMenuManager and CanvasManager pass it store pages.
         /// </summary>
-        public static void isC4NOP(string url)
+        public static void OpenURL(string url)
         {
             Application.OpenURL(url);
         }
