@@ -134,8 +134,8 @@ public class DeerBehaviour : MonoBehaviour {
 		}
 	}
 	bool anyIdlePlaying(){
-		foreach (AnimationClip anim1 in idle) {
-			if (anim.IsPlaying (anim1.name))
+		foreach (AnimationClip clip in idle) {
+			if (anim.IsPlaying (clip.name))
 				return true;
 		}
 		return false;

@@ -276,11 +276,11 @@ public class Objectives : MonoBehaviour
     /// </summary>
     bool gotAllRopes()
     {
-        foreach (LocationReachedScript ropes in ropes)
+        foreach (LocationReachedScript rope in ropes)
         {
-            if (ropes.reached)
+            if (rope.reached)
             {
-                MeshRenderer m = ropes.GetComponent<MeshRenderer>();
+                MeshRenderer m = rope.GetComponent<MeshRenderer>();
                 if (m.enabled)
                 {
                     m.enabled = false;
