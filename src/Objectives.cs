@@ -299,19 +299,10 @@ public class Objectives : MonoBehaviour
         return true;
     }
     /// <summary>
-    /// True when every tree has zero health or less; with no trees it is also true. The counter i
-    /// is not read.
+    /// True when every tree has zero health or less; with no trees it is also true.
     /// </summary>
     bool allTreesCut()
     {
-        int i = -1;
-        foreach (TreesHealth hp in health)
-        {
-            if (hp.Health <= 0)
-            {
-                i++;
-            }
-        }
         foreach (TreesHealth hp in health)
         {
             if (hp.Health > 0)

@@ -106,13 +106,13 @@ public class PlayerBehaviour : MonoBehaviour
     void LeftSplash()
     {
         sounds.PlayerAudioSource.PlayOneShot(sounds.swimSound);
-        GameObject splash = Instantiate(splashPrefab, leftSplashPos.transform.position, Quaternion.identity) as GameObject;
+        GameObject splash = Instantiate(splashPrefab, leftSplashPos.transform.position, Quaternion.identity);
         Destroy(splash, 1);
     }
     void RightSplash()
     {
         sounds.PlayerAudioSource.PlayOneShot(sounds.swimSound);
-        GameObject splash = Instantiate(splashPrefab, RightSplashPos.transform.position, Quaternion.identity) as GameObject;
+        GameObject splash = Instantiate(splashPrefab, RightSplashPos.transform.position, Quaternion.identity);
         Destroy(splash, 1);
     }
     void Update()
@@ -177,8 +177,7 @@ public class PlayerBehaviour : MonoBehaviour
         }
         Bow.SetActive(!swimming);
         Quiver.SetActive(!swimming);
-        bool t = UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetButtonDown("Axe");
-        if (t)
+        if (UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetButtonDown("Axe"))
         {
             Invoke("InvokeSound", 0.4f);
             Arrow.SetActive(true);
