@@ -100,8 +100,8 @@ public class PlayerBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// LeftSplash and RightSplash have no callers in this class and take no parameters, so they are
-    /// likely animation event targets. Each splash object is destroyed after 1 second.
+    /// LeftSplash and RightSplash are animation events of the swimming strokes. Each splash object is
+    /// destroyed after 1 second.
     /// </summary>
     void LeftSplash()
     {
@@ -190,8 +190,8 @@ public class PlayerBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Has no caller in this class, so it is likely fired by the shoot animation. It reuses the
-    /// crosshair ray, and 100 damage per hit matches the deer check of health 0 or less.
+    /// Animation event of the shot. It reuses the crosshair ray, and 100 damage per hit matches the
+    /// deer check of health 0 or less.
     /// </summary>
     void FireArrow()
     {
@@ -325,7 +325,7 @@ public class PlayerBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// No caller in this class, so it is likely an animation event that ends the attack state.
+    /// Animation event that ends the attack state.
     /// </summary>
     void attackEnd()
     {
